@@ -1,0 +1,55 @@
+using Brarevel.Repositories.Statics;
+using System.CodeDom.Compiler;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure.Annotations;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Builders;
+using System.Data.Entity.Migrations.Infrastructure;
+using System.Data.Entity.Migrations.Model;
+using Temp.Repository.Models;
+using Temp.Repository;
+using System.Resources;
+
+namespace BRAREVEL.Common_TempRepository.Migrations
+{
+    [GeneratedCode("EntityFramework.Migrations", "6.4.4")]
+    public sealed class Init : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Init));
+
+        string IMigrationMetadata.Id
+        {
+            get { return "202107221026476_Init_" + Statics.AppName; }
+        }
+
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+
+        string IMigrationMetadata.Target
+        {
+            get { return Statics.Hash; }
+        }
+        
+        public override void Up()
+        {
+            string tempModelTable = Statics.AppName;
+            base.CreateTable(
+                $"dbo.BRAREVEL_{tempModelTable}_Tymczasowa",
+                c => new
+                    {
+                        Id = c.Int(nullable: false),
+                    })
+                .PrimaryKey(t => t.Id);
+
+        }
+
+        public override void Down()
+        {
+            string tempModelTable = Statics.AppName;
+            
+            base.DropTable($"dbo.BRAREVEL_{tempModelTable}_Tymczasowa");
+        }
+    }
+}
