@@ -1,4 +1,3 @@
-using Brarevel.Repositories.Statics;
 using System.CodeDom.Compiler;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure.Annotations;
@@ -6,8 +5,6 @@ using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Builders;
 using System.Data.Entity.Migrations.Infrastructure;
 using System.Data.Entity.Migrations.Model;
-using Temp.Repository.Models;
-using Temp.Repository;
 using System.Resources;
 
 namespace BRAREVEL.Common_TempRepository.Migrations
