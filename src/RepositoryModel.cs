@@ -14,7 +14,7 @@ namespace BRAREVEL.Common_TempRepository
         }
 
         /// <summary>
-        /// Only this constructor sets Statics.Hash; the parameterless one leaves it unset.
+        /// Only this constructor sets Statics.TargetModel; the parameterless one leaves it unset.
         /// </summary>
         public RepositoryModel(string stringConnection)
             : base(stringConnection)
@@ -23,7 +23,7 @@ namespace BRAREVEL.Common_TempRepository
 
             // Swaps the stored model name in the "Target" resource for this application's name and
             // re-encodes it, so the migration's target model matches the renamed table.
-            Statics.Hash = EdmHelper.Encode(EdmHelper.Decode(new ResourceManager(typeof(Migrations.Init)).GetString("Target")).Replace("TestProj", ns));
+            Statics.TargetModel = EdmHelper.Encode(EdmHelper.Decode(new ResourceManager(typeof(Migrations.Init)).GetString("Target")).Replace("TestProj", ns));
 
         }
 
@@ -50,7 +50,7 @@ namespace BRAREVEL.Common_TempRepository
 
     static class Statics
     {
-        static internal string Hash;
+        static internal string TargetModel;
         internal static string GetAppName()
         {
             // Strips ".exe" and turns every non-word character into "_", so "My-App.exe" becomes

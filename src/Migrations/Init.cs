@@ -26,7 +26,7 @@ namespace BRAREVEL.Common_TempRepository.Migrations
 
         string IMigrationMetadata.Target
         {
-            get { return Statics.Hash; }
+            get { return Statics.TargetModel; }
         }
         
         public override void Up()
