@@ -15,16 +15,14 @@ namespace BRAREVEL.Common_TempRepository {
         {
             var gZipBuffer = Convert.FromBase64String(encodedText);
             var buffer = Decompress(gZipBuffer);
-            var decodedText = Encoding.UTF8.GetString(buffer);
-            return decodedText;
+            return Encoding.UTF8.GetString(buffer);
         }
 
         public static string Encode(string plainText)
         {
             var buffer = Encoding.UTF8.GetBytes(plainText);
             var compressedBuffer = Compress(buffer);
-            var encodedText = Convert.ToBase64String(compressedBuffer);
-            return encodedText;
+            return Convert.ToBase64String(compressedBuffer);
         }
 
         /// <summary>

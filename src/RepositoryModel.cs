@@ -19,11 +19,9 @@ namespace BRAREVEL.Common_TempRepository
         public RepositoryModel(string stringConnection)
             : base(stringConnection)
         {
-            var ns = Statics.AppName;
-
             // Swaps the stored model name in the "Target" resource for this application's name and
             // re-encodes it, so the migration's target model matches the renamed table.
-            Statics.TargetModel = EdmHelper.Encode(EdmHelper.Decode(new ResourceManager(typeof(Migrations.Init)).GetString("Target")).Replace("TestProj", ns));
+            Statics.TargetModel = EdmHelper.Encode(EdmHelper.Decode(new ResourceManager(typeof(Migrations.Init)).GetString("Target")).Replace("TestProj", Statics.AppName));
 
         }
 
@@ -40,11 +38,9 @@ namespace BRAREVEL.Common_TempRepository
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            var ns = Statics.AppName;
-
             // Table name includes the application name so each application sharing a database gets
             // its own table.
-            modelBuilder.Entity<BRAREVEL_Temp>().ToTable("BRAREVEL_" + ns + "_Tymczasowa");
+            modelBuilder.Entity<BRAREVEL_Temp>().ToTable("BRAREVEL_" + Statics.AppName + "_Tymczasowa");
         }
     }
 

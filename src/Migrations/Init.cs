@@ -31,9 +31,8 @@ namespace BRAREVEL.Common_TempRepository.Migrations
         
         public override void Up()
         {
-            string tempModelTable = Statics.AppName;
             base.CreateTable(
-                $"dbo.BRAREVEL_{tempModelTable}_Tymczasowa",
+                $"dbo.BRAREVEL_{Statics.AppName}_Tymczasowa",
                 c => new
                     {
                         Id = c.Int(nullable: false),
@@ -44,9 +43,7 @@ namespace BRAREVEL.Common_TempRepository.Migrations
 
         public override void Down()
         {
-            string tempModelTable = Statics.AppName;
-            
-            base.DropTable($"dbo.BRAREVEL_{tempModelTable}_Tymczasowa");
+            base.DropTable($"dbo.BRAREVEL_{Statics.AppName}_Tymczasowa");
         }
     }
 }
