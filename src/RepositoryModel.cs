@@ -51,7 +51,7 @@ namespace BRAREVEL.Common_TempRepository
         {
             // Strips ".exe" and turns every non-word character into "_", so "My-App.exe" becomes
             // "My_App".
-            return Regex.Replace(Assembly.GetEntryAssembly().ManifestModule.Name.Replace(".exe", ""), @"\W", "_").ToString();
+            return Regex.Replace(Assembly.GetEntryAssembly().ManifestModule.Name.Replace(".exe", ""), @"\W", "_");
         }
 
         static internal readonly string AppName = GetAppName();
